@@ -96,7 +96,7 @@ namespace Tests
         }
 
         /** 测试宿主程序所在目录即 Application.StartupPath:程序旁的 xlsxsource 也放到那里 */
-        public static void CopyXlsxSource()
+        internal static void CopyXlsxSource()
         {
             string dest = Path.Combine(Application.StartupPath, "xlsxsource");
             if (!Directory.Exists(dest))

@@ -15,7 +15,11 @@ namespace Common
             BarcodeWriter writer = new BarcodeWriter();
             writer.Format = BarcodeFormat.QR_CODE;
             writer.Options = new EncodingOptions() { Width = size, Height = size, Margin = 1 };
-            return writer.Write(text);
+            //复制为32位图片:Mono 在窗体上画不出 ZXing 生成的24位图片
+            using (Bitmap qr = writer.Write(text))
+            {
+                return new Bitmap(qr);
+            }
         }
     }
 }

@@ -17,6 +17,7 @@ namespace BLL.Reg
             SysRegInfo sri0 = new SysRegInfo();
             if (result.Length != 6)
             {
+                CommonData.curPC.pcIsReg = 0;
                 return 0;
             }
             StringBuilder sb = new StringBuilder();
