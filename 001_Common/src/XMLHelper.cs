@@ -14,7 +14,8 @@ namespace Common
             return string.IsNullOrWhiteSpace(str);
         }
 
-        private static XmlDocument LoadXml(string xmlFile)
+        /** 按带前缀的xpath取节点列表,文件不存在或没有节点时返回null */
+        public static XmlNodeList GetXmlNodeListByXpath(string xmlFile, string xpath, string prefix, string nsUri)
         {
             if (!File.Exists(xmlFile))
             {
@@ -23,17 +24,6 @@ namespace Common
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             doc.Load(xmlFile);
-            return doc;
-        }
-
-        /** 按带前缀的xpath取节点列表,文件不存在或没有节点时返回null */
-        public static XmlNodeList GetXmlNodeListByXpath(string xmlFile, string xpath, string prefix, string nsUri)
-        {
-            XmlDocument doc = LoadXml(xmlFile);
-            if (doc == null)
-            {
-                return null;
-            }
             XmlNamespaceManager nsMgr = new XmlNamespaceManager(doc.NameTable);
             nsMgr.AddNamespace(prefix, nsUri);
             XmlNodeList list = doc.SelectNodes(xpath, nsMgr);
@@ -47,14 +37,12 @@ namespace Common
         /** 按带前缀的xpath取第一个节点,没有时返回null */
         public static XmlNode GetXmlNodeByXpath(string xmlFile, string xpath, string prefix, string nsUri)
         {
-            XmlDocument doc = LoadXml(xmlFile);
-            if (doc == null)
+            XmlNodeList list = GetXmlNodeListByXpath(xmlFile, xpath, prefix, nsUri);
+            if (list == null)
             {
                 return null;
             }
-            XmlNamespaceManager nsMgr = new XmlNamespaceManager(doc.NameTable);
-            nsMgr.AddNamespace(prefix, nsUri);
-            return doc.SelectSingleNode(xpath, nsMgr);
+            return list[0];
         }
 
         /** 按名称取子节点 */
