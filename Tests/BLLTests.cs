@@ -17,7 +17,7 @@ namespace Tests
         /** 新的数据文件夹(含 zxrditdata),并像启动时一样加载数据 */
         public static string LoadData()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "zxrdtest" + Guid.NewGuid().ToString("N"));
+            string dir = CommonTests.TempDir();
             FileSystemOperation.CopyFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "zxrditdata"), Path.Combine(dir, "zxrditdata"));
             CommonData.dataPath = dir;
             CommonData.tmpString = "";
@@ -50,8 +50,7 @@ namespace Tests
             Assert.Contains("添加配置参数: 0条", File.ReadAllText(logFile));
 
             // 正在加载时再调用,直接返回
-            CommonData.dataPath = Path.Combine(Path.GetTempPath(), "zxrdtest" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(CommonData.dataPath);
+            CommonData.dataPath = CommonTests.TempDir();
             CommonData.tmpString = "quesstart";
             new XmlToData().Xml2AllData();
             Assert.Equal("quesstart", CommonData.tmpString);

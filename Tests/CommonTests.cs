@@ -105,7 +105,7 @@ namespace Tests
             }
         }
 
-        private static string TempDir()
+        internal static string TempDir()
         {
             string dir = Path.Combine(Path.GetTempPath(), "zxrdtest" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);

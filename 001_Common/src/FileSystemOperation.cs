@@ -40,14 +40,20 @@ namespace Common
             }
         }
 
-        /** 写文件,文件夹不存在时创建 */
-        public static void WriteFile(string fileName, string text, string encoding)
+        /** 文件所在的文件夹不存在时创建 */
+        private static void MakeFileDir(string fileName)
         {
             string dir = Path.GetDirectoryName(fileName);
             if (dir != "")
             {
                 Directory.CreateDirectory(dir);
             }
+        }
+
+        /** 写文件,文件夹不存在时创建 */
+        public static void WriteFile(string fileName, string text, string encoding)
+        {
+            MakeFileDir(fileName);
             File.WriteAllText(fileName, text, Encoding.GetEncoding(encoding));
         }
 
@@ -95,11 +101,7 @@ namespace Common
         /** 追加一行日志:时间和各项内容 */
         public static void WriteLog(string logFile, params string[] texts)
         {
-            string dir = Path.GetDirectoryName(logFile);
-            if (dir != "")
-            {
-                Directory.CreateDirectory(dir);
-            }
+            MakeFileDir(logFile);
             File.AppendAllText(logFile, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + string.Join(" ", texts) + "\r\n", Encoding.UTF8);
         }
 
