@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using Models;
@@ -49,11 +50,24 @@ namespace TDAL
         /** 执行SQL(参数为 @p0、@p1...),返回影响的行数 */
         public static int Execute(string sql, params object[] values)
         {
+            return ExecuteRows(sql, new List<object[]> { values });
+        }
+
+        /** 在一个连接中按每组参数各执行一次SQL,返回影响的行数 */
+        public static int ExecuteRows(string sql, List<object[]> rows)
+        {
+            int count = 0;
             using (SqliteConnection conn = Open())
-            using (SqliteCommand cmd = NewCommand(conn, sql, values))
             {
-                return cmd.ExecuteNonQuery();
+                foreach (object[] values in rows)
+                {
+                    using (SqliteCommand cmd = NewCommand(conn, sql, values))
+                    {
+                        count += cmd.ExecuteNonQuery();
+                    }
+                }
             }
+            return count;
         }
 
         public static DataTable Query(string sql, params object[] values)
@@ -85,24 +99,17 @@ namespace TDAL
         /** XML数据文件逐行插入表,返回添加的行数 */
         public static int Xml2Table(string fileName, string insertSql, params string[] cols)
         {
-            DataTable dt = ReadXml(fileName);
-            int rows = 0;
-            using (SqliteConnection conn = Open())
+            List<object[]> rows = new List<object[]>();
+            foreach (DataRow dr in ReadXml(fileName).Rows)
             {
-                foreach (DataRow dr in dt.Rows)
+                object[] values = new object[cols.Length];
+                for (int i = 0; i < cols.Length; i++)
                 {
-                    object[] values = new object[cols.Length];
-                    for (int i = 0; i < cols.Length; i++)
-                    {
-                        values[i] = dr[cols[i]];
-                    }
-                    using (SqliteCommand cmd = NewCommand(conn, insertSql, values))
-                    {
-                        rows += cmd.ExecuteNonQuery();
-                    }
+                    values[i] = dr[cols[i]];
                 }
+                rows.Add(values);
             }
-            return rows;
+            return ExecuteRows(insertSql, rows);
         }
     }
 }

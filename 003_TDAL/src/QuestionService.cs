@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 
 namespace TDAL
@@ -21,17 +22,16 @@ namespace TDAL
 
         private int SaveQues(string qClass, int quesNo, string insertSql)
         {
-            int rows = 0;
+            List<object[]> rows = new List<object[]>();
             foreach (DataRow dr in DbHelper.ReadXml("ques_" + qClass + ".xml").Rows)
             {
                 if (quesNo >= 0 && dr["qNo"].ToString() != quesNo.ToString())
                 {
                     continue;
                 }
-                rows += DbHelper.Execute(insertSql + " INTO Question (qClass, qNo, qText, qAnswer) VALUES (@p0, @p1, @p2, @p3)",
-                    qClass, dr["qNo"], dr["qText"], dr["qAnswer"]);
+                rows.Add(new object[] { qClass, dr["qNo"], dr["qText"], dr["qAnswer"] });
             }
-            return rows;
+            return DbHelper.ExecuteRows(insertSql + " INTO Question (qClass, qNo, qText, qAnswer) VALUES (@p0, @p1, @p2, @p3)", rows);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace TDAL
         public int AddUserFromExcel(string userdata)
         {
             string[] lines = userdata.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
-            int rows = 0;
+            List<object[]> rows = new List<object[]>();
             for (int i = 1; i < lines.Length; i++)
             {
                 List<string> cols = StringOper.StrToList(lines[i], 0, ',');
@@ -58,10 +58,9 @@ namespace TDAL
                 {
                     cols.Add("");
                 }
-                rows += DbHelper.Execute("INSERT OR IGNORE INTO SysUser (userNo, userName, userClass, userSex) VALUES (@p0, @p1, @p2, @p3)",
-                    cols[0].Trim(), cols[1].Trim(), cols[2].Trim(), cols[3].Trim());
+                rows.Add(new object[] { cols[0].Trim(), cols[1].Trim(), cols[2].Trim(), cols[3].Trim() });
             }
-            return rows;
+            return DbHelper.ExecuteRows("INSERT OR IGNORE INTO SysUser (userNo, userName, userClass, userSex) VALUES (@p0, @p1, @p2, @p3)", rows);
         }
 
         public int DelUserALL()
@@ -72,13 +71,12 @@ namespace TDAL
         /** 按考号列表删除,noJson 为JSON数组,如 ["20160001","20160002"] */
         public int DelUserByNoList(string noJson)
         {
-            List<object> noList = new JavaScriptSerializer().Deserialize<List<object>>(noJson);
-            int rows = 0;
-            foreach (object no in noList)
+            List<object[]> rows = new List<object[]>();
+            foreach (object no in new JavaScriptSerializer().Deserialize<List<object>>(noJson))
             {
-                rows += DbHelper.Execute("DELETE FROM SysUser WHERE userNo = @p0", no.ToString());
+                rows.Add(new object[] { no.ToString() });
             }
-            return rows;
+            return DbHelper.ExecuteRows("DELETE FROM SysUser WHERE userNo = @p0", rows);
         }
     }
 }
