@@ -12,7 +12,7 @@ namespace Start
     static class Program
     {
         /// <summary>
-        /// 程序入口:加载数据,使用次数加1,读取科目设置和本机信息,未注册时打开在线注册
+        /// 程序入口:加载数据,使用次数加1,读取科目设置和本机信息,打开在线注册(未注册时注册,已注册时验证)
         /// </summary>
         [STAThread]
         static void Main()
@@ -37,13 +37,12 @@ namespace Start
             CommonData.curPC.pcNo = sb.ToString();
             CommonData.curPC.pcJqm = sb.ToString(0, 5) + "-" + sb.ToString(5, 5) + "-" + sb.ToString(10, 5) + "-" + sb.ToString(15, 5);
             CommonData.curPC.pcMemo = Application.ProductVersion;
-            CommonData.curPC.pcNumZcm = new SysRegInfo().ReadReg("NN");
-            CommonData.curPC.pcIsReg = 0;
+            SysRegInfo sri = new SysRegInfo();
+            CommonData.curPC.pcNumZcm = sri.ReadReg("NN");
+            //保存的字母注册码通过校验时为已注册:在线注册窗体验证,否则注册
+            CommonData.curPC.pcIsReg = (sri.isRightYN(CommonData.curPC.pcJqm, sri.ReadReg("CC1")) || sri.isRightYN(CommonData.curPC.pcJqm, sri.ReadReg("CC2"))) ? 1 : 0;
 
-            if (CommonData.curPC.pcIsReg <= 0)
-            {
-                Application.Run(new FrmRegOnLine());
-            }
+            Application.Run(new FrmRegOnLine());
         }
     }
 }
