@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Windows.Forms;
 using Common;
+using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using Xunit;
@@ -53,6 +54,8 @@ namespace Tests
             Assert.True(dv.IsLocalAddr("192.168.1.1") && dv.IsLocalAddr("10.0.0.1") && dv.IsLocalAddr("172.16.0.1") && dv.IsLocalAddr("169.254.1.1"));
             Assert.True(dv.IsLocalAddr("8.8.8.8,host.GALLARO.COM"));
             Assert.False(dv.IsLocalAddr("8.8.8.8"));
+            Assert.False(dv.IsLocalAddr("172.32.0.1") || dv.IsLocalAddr("192.0.2.1") || dv.IsLocalAddr("169.1.1.1"));
+            Assert.False(dv.IsLocalAddr("2001:db8::1"));
             foreach (IPAddress ip in Dns.GetHostAddresses(Dns.GetHostName()))
             {
                 if (ip.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
@@ -69,8 +72,7 @@ namespace Tests
             DataGridView dgv = new DataGridView();
             dgv.BindingContext = new BindingContext();
             dgv.AutoGenerateColumns = false;
-            dgv.AllowUserToAddRows = false;
-            string[] names = { "userNo", "userName" };
+            string[] names = { "userNo", "userName", "score" };
             foreach (string name in names)
             {
                 DataGridViewTextBoxColumn col = new DataGridViewTextBoxColumn();
@@ -80,9 +82,10 @@ namespace Tests
                 col.SortMode = DataGridViewColumnSortMode.Programmatic;
                 dgv.Columns.Add(col);
             }
-            dgv.Rows.Add("2", "乙");
-            dgv.Rows.Add("3", "丙");
-            dgv.Rows.Add("1", "甲");
+            dgv.Columns[2].ValueType = typeof(int);
+            dgv.Rows.Add("2", "乙", 10);
+            dgv.Rows.Add("3", "丙", 9);
+            dgv.Rows.Add("1", "甲", 100);
             DataGridViewCellMouseEventArgs e = new DataGridViewCellMouseEventArgs(0, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
 
             DataGridViewSort.dgv_Users_ColumnHeaderMouseClick(dgv, e);
@@ -93,6 +96,12 @@ namespace Tests
             DataGridViewSort.dgv_Users_ColumnHeaderMouseClick(dgv, e);
             Assert.Equal(SortOrder.Descending, dgv.Columns[0].HeaderCell.SortGlyphDirection);
             Assert.Equal("3", dgv.Rows[0].Cells[0].Value.ToString());
+            Assert.Equal(4, dgv.Rows.Count); //3行数据和新行占位
+
+            // 数值列按数值排序
+            DataGridViewSort.dgv_Users_ColumnHeaderMouseClick(dgv, new DataGridViewCellMouseEventArgs(2, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)));
+            Assert.Equal("9", dgv.Rows[0].Cells[2].Value.ToString());
+            Assert.Equal("100", dgv.Rows[2].Cells[2].Value.ToString());
         }
 
         /** 测试宿主程序所在目录即 Application.StartupPath:程序旁的 xlsxsource 也放到那里 */
@@ -143,6 +152,23 @@ namespace Tests
             Assert.True(excel.StringListToExcel(lines, listFile));
             Assert.Equal(lines, excel.ExcelToStrList(listFile, true, "1"));
 
+            // 表头从B列开始且中间有空单元格
+            HSSFWorkbook book = new HSSFWorkbook();
+            ISheet sheet = book.CreateSheet("Sheet0");
+            sheet.CreateRow(0).CreateCell(1).SetCellValue("userNo");
+            sheet.GetRow(0).CreateCell(3).SetCellValue("userName");
+            sheet.CreateRow(1).CreateCell(1).SetCellValue("20160001");
+            sheet.GetRow(1).CreateCell(3).SetCellValue("张三");
+            string gapFile = Path.Combine(dir, "gap.xls");
+            using (FileStream fs = File.Create(gapFile))
+            {
+                book.Write(fs);
+            }
+            DataTable gap = excel.ExcelToDataTable(gapFile);
+            Assert.Equal(3, gap.Columns.Count);
+            Assert.Equal("userName", gap.Columns[2].ColumnName);
+            Assert.Equal("张三", gap.Rows[0][2]);
+
             string emptyFile = Path.Combine(dir, "empty.xls");
             Assert.False(excel.DataTableToExcel(Students().Clone(), emptyFile));
             Assert.False(File.Exists(emptyFile));
@@ -156,6 +182,7 @@ namespace Tests
             ExcelUtility excel = new ExcelUtility();
             string file = Path.Combine(dir, "users.xlsx");
             Assert.True(excel.DataTableToExcel(Students(), file));
+            Assert.Empty(Directory.GetDirectories(dir));
 
             using (FileStream fs = File.OpenRead(file))
             {
@@ -174,6 +201,19 @@ namespace Tests
             Assert.Equal(before, Directory.GetDirectories(dir));
             Assert.Equal(new List<string> { "userNo,userName,score", "20160001,张三 <A&B>,95", "20160002,李四,88.5" },
                 excel.ExcelToStrList(file));
+
+            // 同一个对象再读另一个文件:用新文件的表单
+            XSSFWorkbook other = new XSSFWorkbook();
+            other.CreateSheet("名单").CreateRow(0).CreateCell(0).SetCellValue("userNo");
+            other.GetSheet("名单").CreateRow(1).CreateCell(0).SetCellValue("20160003");
+            string otherFile = Path.Combine(dir, "other.xlsx");
+            using (FileStream fs = File.Create(otherFile))
+            {
+                other.Write(fs);
+            }
+            ExcelXLSX reader = new ExcelXLSX();
+            Assert.Equal(2, reader.ExcelFile2DataTable(file).Rows.Count);
+            Assert.Equal("20160003", reader.ExcelFile2DataTable(otherFile, true, "名单").Rows[0][0]);
         }
     }
 }

@@ -67,11 +67,17 @@ namespace Common
                 }
                 
                 dc.ColumnName = colName;
+                // The grid column's value type is kept, so numbers and dates sort by value.
+                if (dv.Columns[i].ValueType != null)
+                {
+                    dc.DataType = System.Nullable.GetUnderlyingType(dv.Columns[i].ValueType) ?? dv.Columns[i].ValueType;
+                }
                 tb.Columns.Add(dc);
             }
 
             for (int i = 0; i < dv.Rows.Count; i++)
             {
+                if (dv.Rows[i].IsNewRow) { continue; } //新行占位不是数据
                 DataRow dr = tb.NewRow();
                 for (int j = 0; j < dv.Columns.Count; j++)
                 {

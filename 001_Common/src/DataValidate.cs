@@ -35,7 +35,7 @@ namespace Common
             Regex twoMinus = new Regex(@"[0-9]*[-][0-9]*[-][0-9]*");
 
             string postivefloat = @"^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$"; //浮点数
-            string negativefloat = @"^([-]|[0-9])[0-9]*$"; //整数
+            string negativefloat = @"^[-]?[0-9]+$"; //整数
             Regex floatnum = new Regex("(" + postivefloat + ")|(" + negativefloat + ")");
             bool flag = (!notNumberReg.IsMatch(strNumber) && !twoDot.IsMatch(strNumber) && !twoMinus.IsMatch(strNumber) && floatnum.IsMatch(strNumber));
 
@@ -86,7 +86,7 @@ namespace Common
         /**电子邮件校验*/
         public static bool IsEmail(string txt)
         {
-            Regex myReg = new Regex(@"\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*");
+            Regex myReg = new Regex(@"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
             return myReg.IsMatch(txt);
         }
 
@@ -136,9 +136,9 @@ namespace Common
         public bool IsIPV4(string ipStr0)
         {
             IPAddress IP;
-            // IPAddress.TryParse also accepts IPv6 text and short forms such as "10.1", so this is
-            // wider than four dotted parts.
-            if (IPAddress.TryParse(ipStr0.Trim(), out IP)) {
+            // IPAddress.TryParse also accepts IPv6 text, so the address family is checked too; short
+            // forms such as "10.1" still pass.
+            if (IPAddress.TryParse(ipStr0.Trim(), out IP) && IP.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork) {
                 return true;
             }
             return false;
@@ -158,8 +158,8 @@ namespace Common
             {
                 return true;
             }
-            // The range checks below need IP2Long to split four dotted parts, so only parseable
-            // addresses reach them.
+            // The range checks below need IP2Long to split dotted parts, so only IPv4 addresses
+            // reach them.
             if (!IsIPV4(ipStr)) {
                 return false;
             }
@@ -169,10 +169,10 @@ namespace Common
 
             long val = IP2Long(ipStr);
 
-            // Whole first-octet blocks are matched here: 192.x, 10.x, 172.x and 169.x count as
+            // The private blocks 192.168.x, 10.x, 172.16-31.x and the link-local 169.254.x count as
             // local.
-            long valMin = IP2Long("192.0.0.0");
-            long valMax = IP2Long("192.255.255.255");
+            long valMin = IP2Long("192.168.0.0");
+            long valMax = IP2Long("192.168.255.255");
             if (val >= valMin && val <= valMax)
             {
                 return true;
@@ -183,14 +183,14 @@ namespace Common
             {
                 return true;
             }
-            valMin = IP2Long("172.0.0.0");
-            valMax = IP2Long("172.255.255.255");
+            valMin = IP2Long("172.16.0.0");
+            valMax = IP2Long("172.31.255.255");
             if (val >= valMin && val <= valMax)
             {
                 return true;
             }
-            valMin = IP2Long("169.0.0.0");
-            valMax = IP2Long("169.255.255.255");
+            valMin = IP2Long("169.254.0.0");
+            valMax = IP2Long("169.254.255.255");
             if (val >= valMin && val <= valMax)
             {
                 return true;
@@ -208,12 +208,11 @@ namespace Common
             }
             PCInfo pcInfo0 = new PCInfo();
             System.Collections.Generic.List<string> ipList = StringOper.StrToList(pcInfo0.GetLocalIPList(System.Net.Dns.GetHostName()), 0, ',');
-            // Only the first six characters are compared; the padding keeps Substring from failing
-            // on shorter input.
-            string checkstr = (ipStr0.Trim() + "sydalin").Substring(0, 6);
+            // The whole address is compared with each address of this machine.
+            string checkstr = ipStr0.Trim();
             foreach (string ipiStr0 in ipList)
             {
-                if (ipiStr0.IndexOf(checkstr) == 0)
+                if (ipiStr0.Trim() == checkstr)
                 {
                     return true;
                 }

@@ -59,7 +59,7 @@ namespace Common
                     if (j >= colNum)
                     {
                         colNum = j + 1;
-                        DataColumn dc = new DataColumn(colTitList[j]);
+                        DataColumn dc = new DataColumn(); //多出的字段用默认列名
                         dt.Columns.Add(dc);
                     }
                     dr[j] = colTitList[j];
@@ -145,13 +145,15 @@ namespace Common
                         dt = new DataTable();
                         if (sheet != null) {
                             // LastRowNum is zero-based, so a sheet with only a header row gives 0
-                            // and yields an empty table with no columns.
+                            // and yields an empty table with no columns; without a header row its
+                            // one row is data.
                             int rowCount = sheet.LastRowNum; //行数
-                            if (rowCount > 0) {
+                            if (rowCount > 0 || (!isColumnName && sheet.GetRow(0) != null)) {
                                 IRow firstRowStr = sheet.GetRow(0);//定义第一行单元格数组列名
                                 // LastCellNum is one past the last cell, so it works as an
                                 // exclusive bound.
                                 int cellCount = firstRowStr.LastCellNum; //列数
+                                int cellFirst = firstRowStr.FirstCellNum; //第一行的开始列
                                 if (isColumnName)
                                 {
                                     // With a header row, data starts at row index 1; otherwise j
@@ -160,14 +162,14 @@ namespace Common
                                     for (int i = firstRowStr.FirstCellNum; i < cellCount; i++)
                                     {
                                         cell = firstRowStr.GetCell(i);
-                                        // Empty header cells add no column, so later cell indexes
-                                        // can outrun the columns and throw, which ends in a null
-                                        // result.
+                                        // An empty header cell still adds a column, with a default
+                                        // name, so every cell keeps its place.
+                                        dc = new DataColumn();
                                         if (cell != null && cell.StringCellValue != null)
                                         {
                                             dc = new DataColumn(cell.StringCellValue);
-                                            dt.Columns.Add(dc);
                                         }
+                                        dt.Columns.Add(dc);
                                     }
                                 }
                                 else
@@ -185,15 +187,14 @@ namespace Common
                                     row = sheet.GetRow(i);
                                     if (row != null) {
                                         dr = dt.NewRow();
-                                        // Cells are stored by their sheet index r, which only
-                                        // lines up with table columns when the first row starts at
-                                        // column A.
-                                        for (int r = row.FirstCellNum; r < cellCount; r++)
+                                        // Cells are read from the first row's start column and
+                                        // stored by their place after it.
+                                        for (int r = cellFirst; r < cellCount; r++)
                                         {
                                             cell = row.GetCell(r);
                                             if (cell == null)
                                             {
-                                                dr[r] = "";
+                                                dr[r - cellFirst] = "";
                                             }
                                             else
                                             {
@@ -206,18 +207,18 @@ namespace Common
                                                         // formats come back as plain numbers.
                                                         if (format == 14 || format == 31 || format == 57 || format == 58)
                                                         {   //日期类型
-                                                            dr[r] = cell.DateCellValue;
+                                                            dr[r - cellFirst] = cell.DateCellValue;
                                                         }
                                                         else
                                                         {   //其他数字
-                                                            dr[r] = cell.NumericCellValue;
+                                                            dr[r - cellFirst] = cell.NumericCellValue;
                                                         }
                                                         break;
                                                     case CellType.String:
-                                                        dr[r] = cell.StringCellValue;
+                                                        dr[r - cellFirst] = cell.StringCellValue;
                                                         break;
                                                     case CellType.Blank:
-                                                        dr[r] = "";
+                                                        dr[r - cellFirst] = "";
                                                         break;
                                                     // Formula, boolean and error cells are skipped and
                                                     // left empty in the row.

@@ -40,15 +40,15 @@ namespace Common
         private const string xmlNsDef = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
 
         /// <summary>
-        /// Static, so the strings loaded by the last reader are shared by all instances.
+        /// Each instance keeps the strings of the file it reads.
         /// </summary>
-        private static string[] sharedStrings; //第一层存储字符串地方
+        private string[] sharedStrings; //第一层存储字符串地方
 
         //第二层存储表单
         private Sheet[] sheets;
 
         //写入时的共享字符串列表
-        private static List<string> sharedList;
+        private List<string> sharedList;
         /// <summary>
         /// 读取Excel文件(NIPO支持xls和xlsx)
         /// </summary>
@@ -70,6 +70,7 @@ namespace Common
             }
             // An unknown sheet name maps past the end of the list, so it returns null here.
             if (curSheetNo > this.sheets.Length) {
+                FileClose();
                 return null; //非法EXCEL sheetNo
             }
             if (curSheetNo < 1) { curSheetNo = 1; }
@@ -215,6 +216,7 @@ namespace Common
 
             //压缩文件到xlsx
             FileSystemOperation.ZipPath(tempPath, fileName);
+            FileSystemOperation.DeleteFile(tempPath);
 
             return true;
         }
@@ -229,9 +231,9 @@ namespace Common
             fs0.UnZipFile(xlsFileName, zipFilePath);
 
             //获取2个列表
+            // GetSheets only loads when the list is empty, so the last file's list is dropped first.
+            sheets = null;
             sheets = GetSheets(); //先获取 可实现按表单取数据
-            // GetSheets only loads once; a second read on the same instance reuses the first
-            // file's sheet list.
             if (sheets == null) {
                 return false; //文件非法
             }
@@ -380,7 +382,7 @@ namespace Common
             }
         }
         /**获取指定表单具体行列单元格值*/
-        private static string getCellValue(string xmlFile, int rowNo, int colNo)
+        private string getCellValue(string xmlFile, int rowNo, int colNo)
         {
             // The sheet file is loaded and searched again for every cell, so reading costs grow
             // with cell count.
@@ -395,7 +397,7 @@ namespace Common
             return dataStr.Trim();
         }
         /**Xml文件拼接 **/
-        private static string setCellValue(string dataValue, int rowNo, int colNo) 
+        private string setCellValue(string dataValue, int rowNo, int colNo) 
         {
             string textStr = "      <c r=\"" + colNum2Alph(colNo) + rowNo+"\"";
             double dataNum = -10000;  //-10000~
@@ -406,7 +408,7 @@ namespace Common
             // default for non-numbers, becomes a shared string.
             if (dataNum >= -9999 && dataNum <= 100000)
             {
-                textStr =textStr+ "><v>"+dataNum+"</v></c>";
+                textStr =textStr+ "><v>"+dataNum.ToString(System.Globalization.CultureInfo.InvariantCulture)+"</v></c>";
             }
             else
             {
@@ -415,7 +417,7 @@ namespace Common
             return textStr;
         }
         /** 根据字符串顺序添加或者 返回已有索引**/
-        private static int lookIndexInList(string dataValue) {
+        private int lookIndexInList(string dataValue) {
             int existed = -1;
             for (int i = 0; i < sharedList.Count; i++)
             {

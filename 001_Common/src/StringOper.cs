@@ -94,7 +94,7 @@ namespace Common
             double result = 0;
             if (obj != null)
             {
-                double.TryParse(obj.ToString().Trim(), out result);
+                double.TryParse(obj.ToString().Trim(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out result);
             }
             return result;
         }
