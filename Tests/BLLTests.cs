@@ -42,9 +42,12 @@ namespace Tests
             Assert.Equal(1, StringOper.AppearTimes(log, "添加选择类"));
             Assert.Equal("success_serData", SysParaManager.GetSysValue("connstate"));
             Assert.Equal(4, new XmlToData().isInitDataBase());
-            Assert.Equal("InitDataCompleted", CommonData.tmpString);
+            Assert.Equal("quesstartInitDataCompleted[datafull]", CommonData.tmpString);
 
-            // 再次加载:行有主键,数据不变
+            // 同一次运行中再调用,直接返回;下次启动再加载:行有主键,数据不变
+            new XmlToData().Xml2AllData();
+            Assert.Equal(1, StringOper.AppearTimes(File.ReadAllText(logFile), "添加配置参数"));
+            CommonData.tmpString = "";
             new XmlToData().Xml2AllData();
             Assert.Equal(4, new XmlToData().isInitDataBase());
             Assert.Contains("添加配置参数: 0条", File.ReadAllText(logFile));

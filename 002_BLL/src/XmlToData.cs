@@ -75,10 +75,9 @@ namespace BLL
                 FileSystemOperation.WriteLog(Application.StartupPath + @"\errlog.txt", "xml2Alldata", ex.Message,
                     CommonData.curPC.pcNumZcm, CommonData.kmdm);
             }
-            // This replaces the whole marker string, even after a failure. Only
-            // "InitDataCompleted" remains, and "quesstart" and "[datafull]" are dropped, so a
-            // later Xml2AllData call runs again.
-            CommonData.tmpString = "InitDataCompleted";
+            // The load has ended, even after a failure, so "InitDataCompleted" is added when the
+            // steps above did not add it. The other markers stay, so a later call returns at once.
+            if (CommonData.tmpString.IndexOf("InitDataCompleted") < 0) { CommonData.tmpString = CommonData.tmpString + "InitDataCompleted"; }
         }
         public void Data2Xml()
         {
