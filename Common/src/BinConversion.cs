@@ -15,11 +15,11 @@ namespace Common
         public static string Dec2Hex(int dec, int length=0) {
             // Formats the value as uppercase hex without a prefix; a negative input gives its
             // two's-complement form, so -1 becomes "FFFFFFFF".
-            string binStr = string.Format("{0:X}", dec);
+            string hexStr = string.Format("{0:X}", dec);
             if (length > 0) {
-                binStr = StringOper.GetRightFixLength(binStr, length);
+                hexStr = StringOper.GetRightFixLength(hexStr, length);
             }
-            return binStr;
+            return hexStr;
         }
         
         /// <summary>

@@ -39,7 +39,7 @@ namespace Common
         private static void CustomSort(DataGridView dgv, string columnBindingName, string sortMode) {
             // The grid is copied into a fresh table each time, so a sort works on whatever the
             // grid shows now, not on its first data source.
-            DataView dv = dvtodt(dgv).DefaultView;
+            DataView dv = dgvtodt(dgv).DefaultView;
             dv.Sort = columnBindingName + " " + sortMode;
             // The grid is rebound to a sorted copy, so the earlier data source is replaced on
             // every header click.
@@ -48,42 +48,42 @@ namespace Common
         }
 
         /**排序过渡方法 */
-        private static DataTable dvtodt(DataGridView dv) {
+        private static DataTable dgvtodt(DataGridView dgv) {
             DataTable tb = new DataTable();
 
-            for (int i = 0; i < dv.Columns.Count; i++)
+            for (int i = 0; i < dgv.Columns.Count; i++)
             {
                 DataColumn dc = new DataColumn();
                 string colName = "";
                 // The Tag, when set, overrides the header text as the column name; that name has
                 // to match the DataPropertyName used in the sort expression.
-                if (dv.Columns[i].Tag == null)
+                if (dgv.Columns[i].Tag == null)
                 {
-                    colName = dv.Columns[i].HeaderText.ToString();
+                    colName = dgv.Columns[i].HeaderText;
                 }
                 else
                 {
-                    colName = dv.Columns[i].Tag.ToString();
+                    colName = dgv.Columns[i].Tag.ToString();
                 }
                 
                 dc.ColumnName = colName;
                 // The grid column's value type is kept, so numbers and dates sort by value.
-                if (dv.Columns[i].ValueType != null)
+                if (dgv.Columns[i].ValueType != null)
                 {
-                    dc.DataType = System.Nullable.GetUnderlyingType(dv.Columns[i].ValueType) ?? dv.Columns[i].ValueType;
+                    dc.DataType = System.Nullable.GetUnderlyingType(dgv.Columns[i].ValueType) ?? dgv.Columns[i].ValueType;
                 }
                 tb.Columns.Add(dc);
             }
 
-            for (int i = 0; i < dv.Rows.Count; i++)
+            for (int i = 0; i < dgv.Rows.Count; i++)
             {
-                if (dv.Rows[i].IsNewRow) { continue; } //新行占位不是数据
+                if (dgv.Rows[i].IsNewRow) { continue; } //新行占位不是数据
                 DataRow dr = tb.NewRow();
-                for (int j = 0; j < dv.Columns.Count; j++)
+                for (int j = 0; j < dgv.Columns.Count; j++)
                 {
                     // Values are copied by position, so the table columns line up with the grid
                     // columns by index.
-                    dr[j] = dv.Rows[i].Cells[j].Value;//填充值
+                    dr[j] = dgv.Rows[i].Cells[j].Value;//填充值
                 }
                 tb.Rows.Add(dr);
             }

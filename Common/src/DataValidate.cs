@@ -73,9 +73,9 @@ namespace Common
         /**字符串是否为数字字符*/
         public static bool IsNumber(char c)
         {
-            int ascIIt = (int)c;
+            int asciiCode = c;
             // 48 to 57 are the character codes of '0' to '9'.
-            if (ascIIt >= 48 && ascIIt <= 57)
+            if (asciiCode >= 48 && asciiCode <= 57)
             {
                 return true;
             }
@@ -108,9 +108,9 @@ namespace Common
         /**字符是否为英文字母*/
         public static bool IsLetter(char c)
         {
-            int ascIIt = (int)c;
+            int asciiCode = c;
             // 65 to 90 are 'A' to 'Z' and 97 to 122 are 'a' to 'z'.
-            if ((ascIIt >= 65 && ascIIt <= 90) || (ascIIt >= 97 && ascIIt <= 122))
+            if ((asciiCode >= 65 && asciiCode <= 90) || (asciiCode >= 97 && asciiCode <= 122))
             {
                 return true;
             }
@@ -119,10 +119,10 @@ namespace Common
         /**字符是否为符号 !"#$%&'()*+,-./ :;<=>?@ [\]^_` {|}~*/
         public static bool IsSymbol(char c)
         {
-            int ascIIt = (int)c;
+            int asciiCode = c;
             // These four ranges cover the printable ASCII punctuation listed above, plus code 127.
-            if ((ascIIt >= 33 && ascIIt <= 47) || (ascIIt >= 58 && ascIIt <= 64)
-                || (ascIIt >= 91 && ascIIt <= 96) || (ascIIt >= 123 && ascIIt <= 127))
+            if ((asciiCode >= 33 && asciiCode <= 47) || (asciiCode >= 58 && asciiCode <= 64)
+                || (asciiCode >= 91 && asciiCode <= 96) || (asciiCode >= 123 && asciiCode <= 127))
             {
                 return true;
             }
@@ -210,9 +210,9 @@ namespace Common
             System.Collections.Generic.List<string> ipList = StringOper.StrToList(pcInfo0.GetLocalIPList(System.Net.Dns.GetHostName()), 0, ',');
             // The whole address is compared with each address of this machine.
             string checkstr = ipStr0.Trim();
-            foreach (string ipiStr0 in ipList)
+            foreach (string localIpStr in ipList)
             {
-                if (ipiStr0.Trim() == checkstr)
+                if (localIpStr.Trim() == checkstr)
                 {
                     return true;
                 }

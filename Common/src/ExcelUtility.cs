@@ -97,7 +97,7 @@ namespace Common
             return excelList;
         }
         /// <summary>
-        /// 读取Excel文件(NIPO支持xls和xlsx)
+        /// 读取Excel文件(NPOI支持xls和xlsx)
         /// </summary>
         /// <param name="filePath">xls路径</param>
         /// <param name="isColumnName">是否包括字段名</param>
@@ -149,19 +149,19 @@ namespace Common
                             // one row is data.
                             int rowCount = sheet.LastRowNum; //行数
                             if (rowCount > 0 || (!isColumnName && sheet.GetRow(0) != null)) {
-                                IRow firstRowStr = sheet.GetRow(0);//定义第一行单元格数组列名
+                                IRow firstRow = sheet.GetRow(0);//定义第一行单元格数组列名
                                 // LastCellNum is one past the last cell, so it works as an
                                 // exclusive bound.
-                                int cellCount = firstRowStr.LastCellNum; //列数
-                                int cellFirst = firstRowStr.FirstCellNum; //第一行的开始列
+                                int cellCount = firstRow.LastCellNum; //列数
+                                int cellFirst = firstRow.FirstCellNum; //第一行的开始列
                                 if (isColumnName)
                                 {
                                     // With a header row, data starts at row index 1; otherwise j
                                     // stays 0 and row 0 is read as data.
                                     j = 1;
-                                    for (int i = firstRowStr.FirstCellNum; i < cellCount; i++)
+                                    for (int i = firstRow.FirstCellNum; i < cellCount; i++)
                                     {
-                                        cell = firstRowStr.GetCell(i);
+                                        cell = firstRow.GetCell(i);
                                         // An empty header cell still adds a column, with a default
                                         // name, so every cell keeps its place.
                                         dc = new DataColumn();
@@ -174,7 +174,7 @@ namespace Common
                                 }
                                 else
                                 {
-                                    for (int i = firstRowStr.FirstCellNum; i < cellCount; i++)
+                                    for (int i = firstRow.FirstCellNum; i < cellCount; i++)
                                     {
                                         dc = new DataColumn("column" + (i+1));
                                         dt.Columns.Add(dc);
@@ -257,7 +257,7 @@ namespace Common
                 return null;
             }
         }
-        /**存储为xls格式(NIPO支持xls和xlsx)*/
+        /**存储为xls格式(NPOI支持xls和xlsx)*/
         public bool DataTable2ExcelFile(DataTable dt, string fileName)
         {
             // Only the .xlsx extension goes to the xlsx writer; any other name is written as xls.

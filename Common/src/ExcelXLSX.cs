@@ -50,7 +50,7 @@ namespace Common
         //写入时的共享字符串列表
         private List<string> sharedList;
         /// <summary>
-        /// 读取Excel文件(NIPO支持xls和xlsx)
+        /// 读取Excel文件(NPOI支持xls和xlsx)
         /// </summary>
         /// <param name="filePath">xls路径</param>
         /// <param name="isColumnName">是否包括字段名</param>
@@ -82,7 +82,7 @@ namespace Common
             string sheetFile = zipFilePath + sheet.fileName;
             int curRowNo = 1;
             int curColNo = 1;
-            int curCol0No = 1;//当前列的开始行号(1 or 2)
+            int dataStartRowNo = 1;//数据的开始行号(1 or 2)
             int curColNum = 1; //当前一共的列数
             string curCellValue = getCellValue(sheetFile, curRowNo, curColNo);
             // Columns are read from row 1 until the first blank cell; a gap in the header ends the
@@ -101,11 +101,11 @@ namespace Common
             curColNum = curColNo - 1;
 
             if (isColumnName) {
-                curCol0No = 2;
+                dataStartRowNo = 2;
             }
 
 
-            curRowNo = curCol0No;
+            curRowNo = dataStartRowNo;
             curCellValue = getCellValue(sheetFile, curRowNo, 1);
 
             // Rows are read until column A is blank, so a row with an empty first cell ends the
@@ -270,9 +270,9 @@ namespace Common
                     sharedStrings[i] = "";
                     // Rich text entries hold their text in runs, so the pieces are joined in
                     // order.
-                    foreach (XmlNode node01 in sharedStringNodeList[i].ChildNodes)
+                    foreach (XmlNode runNode in sharedStringNodeList[i].ChildNodes)
                     {
-                        textNode = XMLHelper.GetChildNodeByName(node01, "t");
+                        textNode = XMLHelper.GetChildNodeByName(runNode, "t");
                         if (textNode != null)
                         {
                             sharedStrings[i] = sharedStrings[i] + XMLHelper.GetXmlStringByNode(textNode);
@@ -307,23 +307,23 @@ namespace Common
                 XmlDocument sWorkbookDoc = new XmlDocument();
                 sWorkbookDoc.XmlResolver = null;
                 sWorkbookDoc.Load(sWorkbookXmlFile);
-                System.Xml.XmlNodeList sheetlist = sWorkbookDoc.DocumentElement["sheets"].ChildNodes;
-                if (sheetlist == null) {
+                System.Xml.XmlNodeList sheetNodeList = sWorkbookDoc.DocumentElement["sheets"].ChildNodes;
+                if (sheetNodeList == null) {
                     return null;
                 }
-                List<Sheet> sheetList0 = new List<Sheet>();
+                List<Sheet> sheetList = new List<Sheet>();
 
-                for (int i = 0; i < sheetlist.Count; i++)
+                for (int i = 0; i < sheetNodeList.Count; i++)
                 {
-                    sheetList0.Add(new Sheet());
-                    System.Xml.XmlAttributeCollection sheetNodeAttr = sheetlist[i].Attributes;
-                    sheetList0[i].sheetName = sheetNodeAttr["name"].Value;
-                    sheetList0[i].sheetId = sheetNodeAttr["sheetId"].Value;
+                    sheetList.Add(new Sheet());
+                    System.Xml.XmlAttributeCollection sheetNodeAttr = sheetNodeList[i].Attributes;
+                    sheetList[i].sheetName = sheetNodeAttr["name"].Value;
+                    sheetList[i].sheetId = sheetNodeAttr["sheetId"].Value;
                     // Targets are stored relative to "xl/", so this prefix rebuilds the path
                     // inside the unzipped folder.
-                    sheetList0[i].fileName = "xl/" + GetXmlFileName(sheetNodeAttr["r:id"].Value);
+                    sheetList[i].fileName = "xl/" + GetXmlFileName(sheetNodeAttr["r:id"].Value);
                 }
-                sheets = sheetList0.ToArray();             
+                sheets = sheetList.ToArray();             
             }
             return sheets;
         }
