@@ -43,17 +43,17 @@ namespace BLL
             // The question version is kept in step between the stored parameter and this file. The
             // larger value wins under culture string comparison, not numeric, so "9" sorts after
             // "10".
-            string sVarQuesAddFile = CommonData.dataPath + @"\zxrditdata\288895.rar";
-            string sVarQuesAdd = FileSystemOperation.ReadSingleFile(sVarQuesAddFile, "GB2312");
-            if (string.Compare(sVarQuesAdd, sub.verQues) > 0)  
+            string sVerQuesAddFile = CommonData.dataPath + @"\zxrditdata\288895.rar";
+            string sVerQuesAdd = FileSystemOperation.ReadSingleFile(sVerQuesAddFile, "GB2312");
+            if (string.Compare(sVerQuesAdd, sub.verQues) > 0)  
             {
-                sub.verQues = sVarQuesAdd;
+                sub.verQues = sVerQuesAdd;
             }
             // After the step above, verQues can only be equal to or greater than the file value,
             // so the file is rewritten only when the stored version was ahead.
-            if (string.Compare(sVarQuesAdd, sub.verQues) < 0)
+            if (string.Compare(sVerQuesAdd, sub.verQues) < 0)
             {
-                FileSystemOperation.WriteFile(sVarQuesAddFile, sub.verQues, "GB2312");
+                FileSystemOperation.WriteFile(sVerQuesAddFile, sub.verQues, "GB2312");
             }
             if (SysParaManager.GetSysValue("visual126") == "863666") 
             {

@@ -40,12 +40,12 @@ namespace BLL
                 List<SysUser> users = new TDAL.SysUserService().GetUserList();   
                 // Caps the row count. For example, 2500 users give 2000 rows and 300 users give
                 // 300 rows.
-                int userCont = 2000;
-                if (userCont > users.Count) { userCont = users.Count; }
+                int userCount = 2000;
+                if (userCount > users.Count) { userCount = users.Count; }
                 StringBuilder sb = new StringBuilder();
                 // The first line is a timestamp header, not a data row, so readers must skip it.
                 sb.Append(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "考生信息备份\r\n");
-                for (int i = 0; i < userCont; i++)
+                for (int i = 0; i < userCount; i++)
                 {
                     sb.Append(users[i].userNo);  sb.Append(",");
                     // Commas are removed from the name so it cannot split the row. The other
